@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using Brironix.ERPAnalyser.Core;
 using System.Data.Linq;
 using System.Data.Linq.Mapping;
@@ -304,6 +307,64 @@ namespace Brironix.ERPAnalyser.Probe.Scripts._10.x
         }
 
         #endregion
+
+        public override ConfiguratorData Run(DataContext context)
+        {
+            var since = DateTime.Today.AddMonths(-12);
+            var folder = Path.Combine(Settings.Current.BackupDataDirectory, "configurators");
+            Directory.CreateDirectory(folder);
+            var poDetails = from d in context.GetTable<TblPODetail>()
+                            join h in context.GetTable<TblPOHeader>() on new { d.Company, d.PONum } equals new { h.Company, h.PONum }
+                            select new PODetail { Company = d.Company, OrderDate = h.OrderDate, PartNum = d.PartNum, RevisionNum = d.RevisionNum };
+            var configurators = new List<ConfiguratorDataConfigurator>();
+
+            foreach (var status in context.GetTable<TblPcStatus>().ToList())
+            {
+                string company = status.Company, partNum = status.PartNum, revisionNum = status.RevisionNum;
+                var inputExpressions = context.GetTable<TblPCInputsExpr>()
+                    .Where(e => e.Company == company && e.PartNum == partNum && e.RevisionNum == revisionNum)
+                    .OrderBy(e => e.InputName).Select(e => e.Expression).ToList();
+
+                // back up the configurator's code: its page expressions, input expressions and rules
+                var source = context.GetTable<TblPCPageExpr>()
+                    .Where(e => e.Company == company && e.PartNum == partNum && e.RevisionNum == revisionNum)
+                    .OrderBy(e => e.PageSeq).Select(e => e.Expression).ToList()
+                    .Concat(inputExpressions)
+                    .Concat(context.GetTable<TblPCRules>()
+                        .Where(r => r.Company == company && r.PartNum == partNum && r.RevisionNum == revisionNum)
+                        .Select(r => r.RuleExpr).ToList());
+                var sourceFilename = $"{company}_{partNum}_{revisionNum}.txt";
+                File.WriteAllLines(Path.Combine(folder, sourceFilename), source);
+
+                configurators.Add(new ConfiguratorDataConfigurator
+                {
+                    Company = company,
+                    PartNum = partNum,
+                    RevisionNum = revisionNum,
+                    Description = context.GetTable<TblPart>().Where(p => p.Company == company && p.PartNum == partNum)
+                        .Select(p => p.PartDescription).ToList().FirstOrDefault(),
+                    LastChanged = status.ApprovedDate,
+                    NumPages = context.GetTable<TblPcPage>().Count(p => p.Company == company && p.PartNum == partNum && p.RevisionNum == revisionNum),
+                    NumInputs = context.GetTable<TblPCInputs>().Count(i => i.Company == company && i.PartNum == partNum && i.RevisionNum == revisionNum),
+                    ConfiguredQuotesLast12Months = context.GetTable<TblQuoteDtl>().Count(q => q.Company == company
+                        && q.BasePartNum == partNum && q.BaseRevisionNum == revisionNum && q.ChangeDate >= since),
+                    ConfiguredOrdersLast12Months = context.GetTable<TblOrderDtl>().Count(o => o.Company == company
+                        && o.BasePartNum == partNum && o.BaseRevisionNum == revisionNum && o.ChangeDate >= since),
+                    ConfiguredJobsLast12Months = context.GetTable<TblJobHead>().Count(j => j.Company == company
+                        && j.BasePartNum == partNum && j.BaseRevisionNum == revisionNum && j.CreateDate >= since),
+                    ConfiguredPOLast12Months = poDetails.Count(d => d.Company == company
+                        && d.PartNum == partNum && d.RevisionNum == revisionNum && d.OrderDate >= since),
+                    UniqueLinesOfCode = inputExpressions.SelectMany(e => e.Split('\n'))
+                        .Select(line => line.Trim()).Where(line => line.Length > 0).Distinct().Count(),
+                    SourceFilename = sourceFilename,
+                    SYSROWID = status.SysRowID.ToString(),
+                    // a rowversion: bytes big-endian
+                    SysRevID = (int)status.SysRevID.Aggregate(0L, (value, b) => value << 8 | b)
+                });
+            }
+
+            return new ConfiguratorData { Configurator = configurators.ToArray() };
+        }
     }
 
 }

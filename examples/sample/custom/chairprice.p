@@ -1,0 +1,2 @@
+DEFINE VARIABLE dPrice AS DECIMAL NO-UNDO.
+dPrice = 25.
