@@ -1,5 +1,5 @@
 -- Stand-in for Epicor's SQL Server ERP database (see ErpDatabase.cs): the tables that the 10.x
--- script maps, with a small sample of two configurators, CHAIR and DESK.
+-- script maps, with a small sample of three configurators, CHAIR, DESK and LAMP/2.
 CREATE TABLE Erp.Part (Company TEXT, PartNum TEXT, PartDescription TEXT, NonStock BIT);
 CREATE TABLE Erp.PcStatus (Company TEXT, PartNum TEXT, RevisionNum TEXT, Approved BIT, ApprovedDate DATETIME, SysRowID UNIQUEIDENTIFIER, SysRevID BLOB);
 CREATE TABLE Erp.PcPage (Company TEXT, PartNum TEXT, RevisionNum TEXT);
@@ -16,7 +16,8 @@ CREATE TABLE Erp.PODetail (Company TEXT, PartNum TEXT, PONum INTEGER, RevisionNu
 INSERT INTO Erp.Part VALUES ('EPIC06', 'CHAIR', 'Office chair', 1), ('EPIC06', 'DESK', 'Standing desk', 1);
 INSERT INTO Erp.PcStatus VALUES
   ('EPIC06', 'CHAIR', 'A', 1, '2026-03-14 10:30:00', '6f1c2a9e-0b5d-4c3e-9a7f-2d8e4b1c0a11', X'00000000000007D1'),
-  ('EPIC06', 'DESK', 'B', 0, NULL, '0d9b3e55-71a4-4f0e-8c26-5b7a9e3f1d02', X'0000000000000010');
+  ('EPIC06', 'DESK', 'B', 0, NULL, '0d9b3e55-71a4-4f0e-8c26-5b7a9e3f1d02', X'0000000000000010'),
+  ('EPIC06', 'LAMP/2', 'A', 0, NULL, '3c5e7a91-2b4d-4f6a-8e1c-9d0b2a4c6e83', X'0000000000000001');
 INSERT INTO Erp.PcPage VALUES ('EPIC06', 'CHAIR', 'A'), ('EPIC06', 'CHAIR', 'A'), ('EPIC06', 'DESK', 'B');
 INSERT INTO Erp.PCInputs VALUES ('EPIC06', 'CHAIR', 'A'), ('EPIC06', 'CHAIR', 'A'), ('EPIC06', 'CHAIR', 'A'), ('EPIC06', 'DESK', 'B');
 INSERT INTO Erp.PCPageExpr VALUES

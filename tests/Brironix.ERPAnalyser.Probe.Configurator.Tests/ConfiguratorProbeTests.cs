@@ -51,7 +51,7 @@ namespace Brironix.ERPAnalyser.Probe.Tests
         {
             var configurators = RunConfiguratorProbe.Program.Run(backupDirectory, "erp.sql").Custom.Configurators;
 
-            Assert.Equal(new[] { "CHAIR", "DESK" }, configurators.Select(c => c.PartNum));
+            Assert.Equal(new[] { "CHAIR", "DESK", "LAMP/2" }, configurators.Select(c => c.PartNum));
             var chair = configurators[0];
             Assert.Equal("Office chair", chair.Description);
             Assert.Equal(new System.DateTime(2026, 3, 14, 10, 30, 0), chair.LastChanged);
@@ -63,6 +63,7 @@ namespace Brironix.ERPAnalyser.Probe.Tests
             Assert.Equal("EPIC06_CHAIR_A.txt", chair.SourceFilename.FileName);
             Assert.Equal(7, chair.LinesOfCode);
             Assert.Empty(chair.DetectedDependancies);
+            Assert.Equal("EPIC06_LAMP_2_A.txt", configurators[2].SourceFilename.FileName);
         }
     }
 }

@@ -333,7 +333,7 @@ namespace Brironix.ERPAnalyser.Probe.Scripts._10.x
                     .Concat(context.GetTable<TblPCRules>()
                         .Where(r => r.Company == company && r.PartNum == partNum && r.RevisionNum == revisionNum)
                         .Select(r => r.RuleExpr).ToList());
-                var sourceFilename = $"{company}_{partNum}_{revisionNum}.txt";
+                var sourceFilename = string.Join("_", $"{company}_{partNum}_{revisionNum}.txt".Split(Path.GetInvalidFileNameChars()));
                 File.WriteAllLines(Path.Combine(folder, sourceFilename), source);
 
                 configurators.Add(new ConfiguratorDataConfigurator
