@@ -46,7 +46,7 @@ namespace Brironix.ERPAnalyser.Probe
                                               SysRevID = configurator.SysRevID
                                           };
 
-                string fileName = Path.Combine(Settings.Current.BackupDataDirectory, "configurators", configurator?.SourceFilename);
+                string fileName = Path.Combine(Settings.Current.BackupDataDirectory, "configurators", configurator.SourceFilename);
                 if (File.Exists(fileName))
                 {
                     config.SourceFilename = FileAsset.CreateFileAsset(fileName, CloudFolderCategoryType.Configurator, "");
@@ -79,9 +79,9 @@ namespace Brironix.ERPAnalyser.Probe
             // hash set is faster than list for doing look-ups
             // also getting the unique items from the configurator.
             var configuratorPathNames = new HashSet<string>();
-            foreach (var match in matchList)
+            foreach (Match match in matchList)
             {
-                string pathName = ((Match)match).Captures[0].Value;
+                string pathName = match.Captures[0].Value;
 
                 configuratorPathNames.Add(pathName.ToLower());
             }
